@@ -1,0 +1,173 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Runtime.InteropServices;
+using System.Text;
+
+namespace PrintAttachNet.Core
+{
+	public class BlackIce
+	{
+		/// <summary>
+		/// Fewer arguments than this makes the factory return null, even though only indices 1 to 4
+		/// are read.
+		/// </summary>
+		private const int MIN_NUMBER_OF_PARAMETERS = 6;
+
+		/// <summary>
+		/// Index 0 is skipped because GetCommandLineArgs puts the program name first.
+		/// </summary>
+		private const int DOCUMENT_PATH_INDEX = 1;
+		private const int GROUP_FILE_PATH_INDEX = 2;
+		private const int PRINTER_INDEX = 3;
+		private const int NUM_OF_PAGES_INDEX = 4;
+		/// <summary>
+		/// The generated PDF path is read from this section and key of the driver's group file.
+		/// </summary>
+		private const string INI_PDF_PATH_SECTION_NAME = "Page 1";
+		private const string INI_PDF_PATH_SECTION_KEY = "FileName";
+
+		[DllImport("kernel32.dll", CharSet = CharSet.Unicode)]
+		private static extern int GetPrivateProfileString(
+		  string section, string key, string Default, StringBuilder retVal, int size, string filePath);
+
+		public static BlackIce MakeFromCommandLineInput()
+		{
+			return MakeFromCommandLineInput(Environment.GetCommandLineArgs());
+		}
+
+		/// <summary>
+		/// Returns null when there are too few arguments, but an empty instance with no paths if
+		/// anything throws, so callers must handle both.
+		/// </summary>
+		public static BlackIce MakeFromCommandLineInput(string[] commandLineInput)
+		{
+			try
+			{
+				Trace.WriteLine("Iterate command line args: ");
+				foreach (var arg in commandLineInput)
+				{
+					Trace.WriteLine(arg);
+				}
+
+				if (commandLineInput.Length < MIN_NUMBER_OF_PARAMETERS)
+				{
+					return null;
+				}
+
+				var documentPath = commandLineInput[DOCUMENT_PATH_INDEX];
+				var groupFilePath = commandLineInput[GROUP_FILE_PATH_INDEX];
+				var printer = commandLineInput[PRINTER_INDEX];
+				var numOfPages = commandLineInput[NUM_OF_PAGES_INDEX];
+				var bi = new BlackIce(documentPath, groupFilePath, printer, numOfPages);
+
+				return bi;
+			}
+			catch (Exception e)
+			{
+				Trace.WriteLine("MakeFromCommandLinInput Method Error");
+				Trace.WriteLine(e.Message);
+				return new BlackIce();
+			}
+		}
+
+		public string DocumentPath { get; private set; }
+		public string GroupFilePath { get; private set; }
+		public string Printer { get; private set; }
+		public string NumOfPages { get; private set; }
+		public string PdfFile { get; private set; }
+
+		public BlackIce()
+		{
+		}
+
+		public BlackIce(string documentPath, string groupFilePath, string printer, string numOfPages)
+		{
+			DocumentPath = documentPath;
+			GroupFilePath = groupFilePath;
+			Printer = printer;
+			NumOfPages = numOfPages;
+			// PdfFile is empty when the group file has no readable path, and GetBase64FileData
+			// then yields an empty string.
+			PdfFile = GetPdfPathFromGroupPath(GroupFilePath);
+		}
+
+		public override string ToString()
+		{
+			return string.Format(
+				"Document Path: {0}{5}Group File Path: {1}{5}Printer: {2}{5}Num of Pages: {3}{5}PDF File: {4}",
+				DocumentPath, GroupFilePath, Printer, NumOfPages, PdfFile, Environment.NewLine);
+		}
+
+		/// <summary>
+		/// Failures are traced and turned into an empty string rather than thrown.
+		/// </summary>
+		public string GetBase64FileData()
+		{
+			try
+			{
+				return Convert.ToBase64String(File.ReadAllBytes(PdfFile));
+			}
+			catch(Exception e)
+			{
+				Trace.WriteLine("GetBase64FileData Method Error");
+				Trace.WriteLine(e.Message);
+				return string.Empty;
+			}
+			
+		}
+
+		/// <summary>
+		/// The PDF is deleted before the group file; a failing delete throws and leaves the group
+		/// file in place.
+		/// </summary>
+		public void DeleteFiles()
+		{
+			if (!string.IsNullOrEmpty(PdfFile))
+			{
+				File.Delete(PdfFile);
+			}
+
+			if (!string.IsNullOrEmpty(GroupFilePath))
+			{
+				File.Delete(GroupFilePath);
+			}
+		}
+
+		/// <summary>
+		/// GetPrivateProfileString returns the number of characters copied, not counting the
+		/// terminator, and falls back to the empty default when the key is missing.
+		/// </summary>
+		private static string GetPdfPathFromGroupPath(string groupFilePath)
+		{
+			Trace.WriteLine("Get PDF path");
+			// The buffer and the size passed to the call must match, so a path longer than 4095
+			// characters comes back cut short.
+			StringBuilder sb = new StringBuilder(4096);
+			int numOfCharactersFound = 0;
+			try
+			{
+				numOfCharactersFound = GetPrivateProfileString(
+					INI_PDF_PATH_SECTION_NAME,
+					INI_PDF_PATH_SECTION_KEY, "", sb, 4096, groupFilePath);
+				Trace.WriteLine("After Private Profile string call");
+				Trace.WriteLine(sb.ToString());
+				Trace.WriteLine("Number of characters found: " + numOfCharactersFound);
+			}
+			catch (Exception e)
+			{
+				Trace.WriteLine(e.Message);
+			}
+
+			// Zero characters means no entry, so the caller gets an empty path instead of a
+			// partial buffer.
+			if (numOfCharactersFound < 1)
+			{
+				Trace.WriteLine("The pdf generated by Black Ice could not be found or the length of the filename is too long.");
+			}
+
+			return numOfCharactersFound >= 1 ? sb.ToString()
+				: string.Empty;
+		}
+	}
+}
