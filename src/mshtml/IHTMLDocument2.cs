@@ -19,6 +19,16 @@ namespace mshtml
     }
 
     /// <summary>
+    /// COM interface IHTMLDocument, the base of IHTMLDocument2; nothing calls a member of it.
+    /// </summary>
+    [ComImport]
+    [Guid("626FC520-A41E-11CF-A731-00A0C9082637")]
+    [TypeIdentifier]
+    public interface IHTMLDocument
+    {
+    }
+
+    /// <summary>
     /// DefaultMember lets late-bound callers index the collection directly, which routes to item
     /// with DispId 0.
     /// </summary>
