@@ -47,6 +47,7 @@ int GetPrivateProfileStringW(const uint16_t *section, const uint16_t *key, const
     toUtf8(key, wantedKey, sizeof wantedKey);
     toUtf8(defaultValue, value, sizeof value);
     toUtf8(filePath, path, sizeof path);
+    char *sectionName = trim(wantedSection), *keyName = trim(wantedKey);
 
     FILE *file = fopen(path, "r");
     int inSection = 0;
@@ -54,10 +55,10 @@ int GetPrivateProfileStringW(const uint16_t *section, const uint16_t *key, const
         char *text = trim(line), *mark;
         if (*text == '[' && (mark = strchr(text, ']'))) {
             *mark = 0;
-            inSection = strcasecmp(trim(text + 1), trim(wantedSection)) == 0;
+            inSection = strcasecmp(trim(text + 1), sectionName) == 0;
         } else if (inSection && (mark = strchr(text, '='))) {
             *mark = 0;
-            if (strcasecmp(trim(text), trim(wantedKey)) == 0) {
+            if (strcasecmp(trim(text), keyName) == 0) {
                 strcpy(value, trim(mark + 1));
                 break;
             }

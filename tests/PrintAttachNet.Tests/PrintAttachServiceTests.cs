@@ -75,7 +75,7 @@ namespace PrintAttachNet.Tests
 			}
 		}
 
-		internal static int FreePort()
+		private static int FreePort()
 		{
 			var socket = new TcpListener(IPAddress.Loopback, 0);
 			socket.Start();
