@@ -59,9 +59,7 @@ namespace PrintAttachNet.Core
 				var groupFilePath = commandLineInput[GROUP_FILE_PATH_INDEX];
 				var printer = commandLineInput[PRINTER_INDEX];
 				var numOfPages = commandLineInput[NUM_OF_PAGES_INDEX];
-				var bi = new BlackIce(documentPath, groupFilePath, printer, numOfPages);
-
-				return bi;
+				return new BlackIce(documentPath, groupFilePath, printer, numOfPages);
 			}
 			catch (Exception e)
 			{
