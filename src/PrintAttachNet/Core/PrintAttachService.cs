@@ -36,9 +36,7 @@ namespace PrintAttachNet.Core
 					var httpWebResponse = e.Response as HttpWebResponse;
 					if (httpWebResponse != null)
 					{
-						var statusCode = httpWebResponse.StatusCode;
-						var statusDescription = httpWebResponse.StatusDescription;
-						return string.Format("Invalid status: {0}: {1}, ", statusCode, statusDescription) +
+						return string.Format("Invalid status: {0}: {1}, ", httpWebResponse.StatusCode, httpWebResponse.StatusDescription) +
 						       "returned attempting to PrintAttach your document. Please contact EvviRio Technical Support.";
 					}
 
@@ -61,11 +59,10 @@ namespace PrintAttachNet.Core
 		private static string GetUrlForNonIE(SessionContext sessionContext)
 		{
 			// The source parameter carries the enum's numeric value, not its name.
-			var attachmentLevelAsInt = (int) sessionContext.AttachmentLevel;
 			return sessionContext.SiteUrl +
 				   "?token=" + sessionContext.Token +
 				   "&userOrgID=" + sessionContext.UserOrgID +
-				   "&source=" + attachmentLevelAsInt;
+				   "&source=" + (int) sessionContext.AttachmentLevel;
 		}
 	}
 }
